@@ -1,0 +1,119 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Marker shown over a map tile; it counts itself into a holder and sits beside that holder under
+/// the same parent.
+/// </summary>
+public class uiQuestMarker : MonoBehaviour
+{
+	[SerializeField]
+	public RawImage m_RawImage;
+
+	[NonSerialized]
+	public int m_QuestID;
+
+	public float m_YOffset;
+
+	public float m_NonEnemyHeight;
+
+	[NonSerialized]
+	public float m_TopHeadHeight;
+
+	[NonSerialized]
+	public uiMarkerHolder m_MarkerHolder;
+
+	[NonSerialized]
+	public Vector3 m_WorldPos;
+
+	[NonSerialized]
+	public bool m_IsPing;
+
+	[NonSerialized]
+	public bool m_MarkerLanded;
+
+	public void Setup(int _questID)
+	{
+		m_QuestID = _questID;
+	}
+
+	/// <summary>
+	/// Holder's marker count goes up on every call, so each call needs a matching
+	/// RemoveFromMarkerHolder or the count drifts upward.
+	/// </summary>
+	public void AddToMarkerHolder(uiMarkerHolder _markerHolder)
+	{
+		m_MarkerHolder = _markerHolder;
+		m_MarkerHolder.m_MarkerCount++;
+		m_WorldPos = m_MarkerHolder.GetWorldPos();
+		RectTransform component = GetComponent<RectTransform>();
+		GridLayoutGroup component2 = _markerHolder.GetComponent<GridLayoutGroup>();
+		// Marker takes the holder grid's cell size even though it is not parented under the grid.
+		component.sizeDelta = component2.cellSize;
+		Vector3 pos = m_WorldPos;
+		// Start point is raised by the drop height so the coroutine can animate the marker falling
+		// onto the tile.
+		pos.y += VisualParams.Instance.m_QuestMarkDropHeight;
+		Vector3 position = FTKHub.Instance.m_OverworldCamera.WorldToViewportPoint(pos);
+		Vector3 localPosition;
+		// Viewport 0..1 maps to canvas-centred coordinates: on an 800-wide canvas, x 0.75 gives
+		// 800*0.75-400 = 200.
+		localPosition.x = FTKUI.Instance.m_MainCanvas.rect.width * position.x - FTKUI.Instance.m_MainCanvas.rect.width / 2f;
+		localPosition.y = FTKUI.Instance.m_MainCanvas.rect.height * position.y - FTKUI.Instance.m_MainCanvas.rect.height / 2f;
+		localPosition.z = 0f;
+		component.localPosition = localPosition;
+		SerializeGO.Instance.StartCoroutine(SerializeGO.Instance.DropMarkerCoroutine(this, pos));
+	}
+
+	public void SetMarker(uiMarkerHolder _markerHolder)
+	{
+		// Only a different holder is released; re-setting the same holder skips the decrement yet
+		// still increments below.
+		if (m_MarkerHolder && m_MarkerHolder != _markerHolder)
+		{
+			RemoveFromMarkerHolder(m_MarkerHolder);
+		}
+		m_MarkerHolder = _markerHolder;
+		m_MarkerHolder.m_MarkerCount++;
+		base.transform.SetParent(m_MarkerHolder.transform.parent, false);
+		base.gameObject.SetActive(value: true);
+		MiniHexInfo pOI = m_MarkerHolder.m_HexLand.GetPOI();
+		if ((bool)pOI)
+		{
+			CharacterEventListener component = pOI.m_AttachedObject.GetComponent<CharacterEventListener>();
+			if ((bool)component)
+			{
+				Vector3 vector = component.m_TargetTopHead.position - pOI.transform.position;
+				m_TopHeadHeight = vector.y;
+			}
+			else
+			{
+				m_TopHeadHeight = m_NonEnemyHeight;
+			}
+		}
+		else
+		{
+			m_TopHeadHeight = m_NonEnemyHeight;
+		}
+		// Head height must be set before the drop starts.
+		AddToMarkerHolder(m_MarkerHolder);
+	}
+
+	/// <summary>
+	/// Detaches from the hierarchy and decrements; m_MarkerHolder is left pointing at the old
+	/// holder.
+	/// </summary>
+	public void RemoveFromMarkerHolder(uiMarkerHolder _markerHolder)
+	{
+		base.transform.SetParent(null);
+		_markerHolder.m_MarkerCount--;
+	}
+
+	public void OnClick()
+	{
+		RtsCamera.Instance.FollowPosition(m_MarkerHolder.GetWorldPos(), false, false);
+	}
+}
