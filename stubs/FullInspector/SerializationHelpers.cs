@@ -30,8 +30,9 @@ namespace FullInspector {
 
 			protected override JsonContract CreateContract(Type _type) {
 				JsonContract c = base.CreateContract(_type);
-				JsonContainerContract cc = c as JsonContainerContract;
-				if (cc != null && cc.CollectionItemType == typeof(object)) cc.ItemConverter = gSlot;
+				JsonArrayContract ac = c as JsonArrayContract;
+				JsonDictionaryContract dc = c as JsonDictionaryContract;
+				if ((ac != null && ac.CollectionItemType == typeof(object)) || (dc != null && dc.DictionaryValueType == typeof(object))) ((JsonContainerContract)c).ItemConverter = gSlot;
 				return c;
 			}
 

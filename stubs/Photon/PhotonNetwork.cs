@@ -39,6 +39,8 @@ public static class PhotonNetwork {
 
 	public static bool isMasterClient { get { return true; } }
 	public static PhotonPlayer[] playerList { get { return gPlayers; } }
+	/// <summary>The local player.</summary>
+	public static PhotonPlayer player { get { return gPlayers[0]; } }
 
 	public static int AllocateSceneViewID() {
 		return ++gLastViewID;

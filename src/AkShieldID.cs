@@ -1,0 +1,6 @@
+using System;
+
+/// <summary>Sound-event id of a shield.</summary>
+[Serializable]
+public class AkShieldID {
+}

@@ -1,0 +1,3 @@
+/// <summary>The town of a hex, created by HexInfo.CreateTown.</summary>
+public class MiniHexTown : MiniHexInfo {
+}

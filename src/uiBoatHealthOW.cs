@@ -1,0 +1,5 @@
+using UnityEngine;
+
+/// <summary>Overworld health bar of a boat.</summary>
+public class uiBoatHealthOW : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class uiItemDetail : MonoBehaviour {
+	public enum Mode {
+		ItemDisplay
+	}
+}

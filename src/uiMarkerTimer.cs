@@ -1,0 +1,3 @@
+/// <summary>Marker holder of a timed quest.</summary>
+public class uiMarkerTimer : uiMarkerHolder {
+}
