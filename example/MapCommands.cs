@@ -92,6 +92,7 @@ public static class MapCommands {
 	}
 
 	static void Load(string _file) {
+		Console.WriteLine("before: " + GameFlowMC.Instance.m_HexInfos.Count + " hexes, chaos " + GameFlow.Instance.m_Chaos + ", day " + GameFlow.Instance.CurrentGameDay + ", seed " + GameLogic.Instance.m_MapGenRandomSeed);
 		LoadGame(_file);
 		GameFlowMC mc = GameFlowMC.Instance;
 		foreach (HexInfo hi in mc.m_HexInfos)
@@ -129,7 +130,7 @@ public static class MapCommands {
 		List<string> path = new List<string>();
 		int frames = 0;
 		while (!_m.m_MarkerLanded && frames < 300) {
-			if (frames % 4 == 0) path.Add(_m.transform.localPosition.y.ToString("0"));
+			if (frames % 4 == 0) path.Add(_m.transform.localPosition.y.ToString("0.0"));
 			Host.RunFrame();
 			frames++;
 		}

@@ -49,11 +49,14 @@ public static class SlotCommands {
 	}
 
 	static void Checks(Scene _scene, string _what, int _n, Func<bool> _check) {
+		List<CharacterDummy> all = AllDummies(_scene);
+		int[] played = all.ConvertAll(d => d.m_AbilityEvents.Count).ToArray();
 		int hits = 0;
 		for (int i = 0; i < _n; i++) if (_check()) hits++;
 		Console.WriteLine(_what + ": " + hits + " of " + _n);
-		foreach (CharacterDummy d in AllDummies(_scene)) {
-			if (d.m_AbilityEvents.Count > 0) Console.WriteLine("  " + d.name + " played " + d.m_AbilityEvents.Count + "x " + d.m_AbilityEvents[0]);
+		for (int i = 0; i < all.Count; i++) {
+			int n = all[i].m_AbilityEvents.Count - played[i];
+			if (n > 0) Console.WriteLine("  " + all[i].name + " played " + n + "x " + all[i].m_AbilityEvents[played[i]]);
 		}
 	}
 
@@ -196,8 +199,9 @@ public static class SlotCommands {
 		Setup(_scene, _args);
 		uiSlotLegend.SlotOutput o = Output(_args);
 		bool ran = false;
+		int flow = _scene.m_PanelEvents.Count;
 		Apply(_scene, () => FTKUI.Instance.m_PlayerSlots.ApplyOverWorldEventSlotOutputMeaning(_scene.m_Panel, _scene.m_Encounter, o, _scene.m_Hero1, new ContinueFSM(() => ran = true)));
-		Console.WriteLine("panel flow: " + List(_scene.m_PanelEvents));
+		Console.WriteLine("panel flow: " + List(_scene.m_PanelEvents.GetRange(flow, _scene.m_PanelEvents.Count - flow)));
 		Console.WriteLine("local callback ran: " + (ran ? "yes" : "no"));
 	}
 

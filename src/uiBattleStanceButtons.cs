@@ -160,7 +160,7 @@ public class uiBattleStanceButtons : MonoBehaviour, IFocusSlotCallBack
 
 		// First selection prefers reload, then the regular attack, then the first proficiency;
 		// having none of these means the weapon setup is inconsistent.
-		if (m_ReloadButton.m_Button.interactable)
+		if (m_ReloadButton.gameObject.activeSelf)
 		{
 			m_InputFocus.m_FirstSelected = m_ReloadButton.m_Selectable;
 		}

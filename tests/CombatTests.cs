@@ -179,7 +179,7 @@ public class CombatTests {
 		Assert.False(sb.m_ShieldTauntButton.gameObject.activeSelf);
 	}
 
-	[Fact(Skip = "uiBattleStanceButtons.cs:163 tests the reload button's interactable, which is never cleared, instead of activeSelf")]
+	[Fact]
 	public void FirstSelectedIsReloadWhenNeededElseTheAttack() {
 		Scene s = Scene.Build();
 		Assert.Same(s.m_Stance.m_ReloadButton.m_Selectable, Turn(s, s.m_Hero2).m_InputFocus.m_FirstSelected);
