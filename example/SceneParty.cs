@@ -38,7 +38,9 @@ public partial class Scene {
 		m_Hero1.m_CharacterStats.m_BeltItems.AddRange(new[] { FTK_itembase.ID.herbRed, FTK_itembase.ID.godsbeard });
 		m_Hero1.m_CharacterStats.m_PackItems.AddRange(new[] { FTK_itembase.ID.staffA, FTK_itembase.ID.herbRed, FTK_itembase.ID.orbFire });
 		m_Hero1.m_CharacterStats.m_EquippedItems.AddRange(new[] { FTK_itembase.ID.shieldA, FTK_itembase.ID.helmetA });
+		m_Hero1.m_CharacterStats.m_CharacterClass = FTK_playerGameStart.ID.Blacksmith;
 		m_Hero2 = MakeHero("Hero2", 2, FTK_itembase.ID.gunA, 0.6f);
+		m_Hero2.m_CharacterStats.m_CharacterClass = FTK_playerGameStart.ID.Hunter;
 		m_Hero2.m_CharacterStats.m_CharacterSkills.m_Encourage = true;
 		m_Hero2.m_CharacterStats.m_CharacterSkills.m_Distract = true;
 		m_Hero2.m_CharacterStats.m_BeltItems.Add(FTK_itembase.ID.herbRed);
