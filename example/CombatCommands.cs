@@ -34,7 +34,8 @@ public static class CombatCommands {
 		return FTKHub.Instance.m_CharacterOverworlds.First(c => c.name.Equals(_name, StringComparison.OrdinalIgnoreCase));
 	}
 
-	static List<uiBattleButton> ProfButtons(Scene _scene) {
+	/// <summary>The proficiency buttons made from the template for the weapon held.</summary>
+	public static List<uiBattleButton> ProfButtons(Scene _scene) {
 		Transform row = _scene.m_Stance.m_ProficiencyButtonMaster.transform.parent;
 		List<uiBattleButton> l = new List<uiBattleButton>();
 		for (int i = 0; i < row.childCount; i++) {

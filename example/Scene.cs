@@ -26,4 +26,17 @@ public partial class Scene {
 		if (_parent != null) g.transform.SetParent(_parent, false);
 		return g.AddComponent<T>();
 	}
+
+	/// <summary>A plain object under _parent, active unless told otherwise.</summary>
+	public static GameObject Node(string _name, Transform _parent, bool _active = true) {
+		GameObject g = new GameObject(_name);
+		g.transform.SetParent(_parent, false);
+		g.SetActive(_active);
+		return g;
+	}
+
+	/// <summary>An active object under _parent with one component of type T.</summary>
+	public static T UI<T>(string _name, Transform _parent) where T : Component {
+		return Node(_name, _parent).AddComponent<T>();
+	}
 }

@@ -12,17 +12,6 @@ public partial class Scene {
 	/// <summary>The quick-item button the last quickitem command set up.</summary>
 	public uiQuickItemUseButton m_QuickItem;
 
-	static GameObject Node(string _name, Transform _parent, bool _active = true) {
-		GameObject g = new GameObject(_name);
-		g.transform.SetParent(_parent, false);
-		g.SetActive(_active);
-		return g;
-	}
-
-	static T UI<T>(string _name, Transform _parent) where T : Component {
-		return Node(_name, _parent).AddComponent<T>();
-	}
-
 	static uiBattleButton BattleButton(string _name, uiBattleButton.BattleButtonType _type, Transform _parent) {
 		uiBattleButton b = Make<uiBattleButton>(_name, _parent);
 		b.m_ButtonType = _type;

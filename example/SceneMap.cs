@@ -19,13 +19,6 @@ public partial class Scene {
 		return g;
 	}
 
-	static T Child<T>(GameObject _parent, string _name, Vector3 _pos) where T : Component {
-		GameObject g = new GameObject(_name);
-		g.transform.SetParent(_parent.transform, false);
-		g.transform.localPosition = _pos;
-		return g.AddComponent<T>();
-	}
-
 	static HexInfo HexPrefab(string _name, FTK_realm.ID _realm, FTK_townStats.ID _town) {
 		HexInfo hi = Prefab(_name).AddComponent<HexInfo>();
 		hi.m_Realm = _realm;
@@ -42,8 +35,12 @@ public partial class Scene {
 		T mhi = g.AddComponent<T>();
 		mhi.m_Type = _type;
 		mhi.m_DisplayValue = _value;
-		mhi.m_AttachedObject = Child<Transform>(g, "Model", Vector3.zero).gameObject;
-		if (_character) mhi.m_AttachedObject.AddComponent<CharacterEventListener>().m_TargetTopHead = Child<Transform>(mhi.m_AttachedObject, "Head", new Vector3(0f, 1.5f, 0f));
+		mhi.m_AttachedObject = Node("Model", g.transform);
+		if (_character) {
+			Transform head = Node("Head", mhi.m_AttachedObject.transform).transform;
+			head.localPosition = new Vector3(0f, 1.5f, 0f);
+			mhi.m_AttachedObject.AddComponent<CharacterEventListener>().m_TargetTopHead = head;
+		}
 	}
 
 	static T MarkerPrefab<T>(string _name) where T : Component {
@@ -104,7 +101,7 @@ public partial class Scene {
 		hub.gameObject.SetActive(true);
 
 		uiSystemDialog dialog = Make<uiSystemDialog>("uiSystemDialog");
-		dialog.m_DialogRoot = Child<Transform>(dialog.gameObject, "DialogRoot", Vector3.zero);
+		dialog.m_DialogRoot = Node("DialogRoot", dialog.transform).transform;
 		dialog.m_DialogRoot.gameObject.SetActive(false);
 		dialog.m_BugFormPrefab = bugForm;
 		dialog.gameObject.SetActive(true);

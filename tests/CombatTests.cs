@@ -13,11 +13,6 @@ public class CombatTests {
 		return _s.m_Stance;
 	}
 
-	static List<uiBattleButton> Profs(uiBattleStanceButtons _sb) {
-		Transform row = _sb.m_ProficiencyButtonMaster.transform.parent;
-		return Enumerable.Range(0, row.childCount).Select(i => row.GetChild(i).GetComponent<uiBattleButton>()).Where(b => b != _sb.m_ProficiencyButtonMaster).ToList();
-	}
-
 	static void Key(string _action) {
 		Host.PressButton(_action);
 		Host.RunFrame();
@@ -29,8 +24,8 @@ public class CombatTests {
 		uiBattleStanceButtons sb = Turn(s, s.m_Hero1);
 		Assert.True(sb.m_DisplayRoot.activeSelf);
 		Assert.False(sb.m_ReloadButton.gameObject.activeSelf);
-		Assert.Equal("sweep", Profs(sb).Single().GetComponent<Image>().sprite.name);
-		Assert.Equal(new Selectable[] { sb.m_FleeButton.m_Selectable, sb.m_PartyHealButton.m_Selectable, sb.m_EquipWeaponButton.m_Selectable, sb.m_AttackButton.m_Selectable, sb.m_ShieldTauntButton.m_Selectable, Profs(sb)[0].m_Selectable }, sb.m_InputFocus.m_Selectables);
+		Assert.Equal("sweep", CombatCommands.ProfButtons(s).Single().GetComponent<Image>().sprite.name);
+		Assert.Equal(new Selectable[] { sb.m_FleeButton.m_Selectable, sb.m_PartyHealButton.m_Selectable, sb.m_EquipWeaponButton.m_Selectable, sb.m_AttackButton.m_Selectable, sb.m_ShieldTauntButton.m_Selectable, CombatCommands.ProfButtons(s)[0].m_Selectable }, sb.m_InputFocus.m_Selectables);
 		Assert.Same(sb.m_InputFocus, FTKInput.Instance.m_CurrentInputFocus);
 		Assert.True(uiEndTurnButton.Instance.interactable);
 
@@ -39,7 +34,7 @@ public class CombatTests {
 		Host.RunFrame();
 		Assert.False(sb.m_EquipWeaponButton.gameObject.activeSelf);
 		Assert.DoesNotContain(sb.m_EquipWeaponButton.m_Selectable, sb.m_InputFocus.m_Selectables);
-		Assert.Single(Profs(sb));
+		Assert.Single(CombatCommands.ProfButtons(s));
 	}
 
 	[Fact]
@@ -160,14 +155,14 @@ public class CombatTests {
 		uiBattleStanceButtons sb = Turn(s, s.m_Hero2);
 		Assert.True(sb.m_ReloadButton.gameObject.activeSelf);
 		Assert.False(sb.m_AttackButton.gameObject.activeSelf);
-		Assert.False(Profs(sb).Single().m_Button.interactable);
+		Assert.False(CombatCommands.ProfButtons(s).Single().m_Button.interactable);
 
 		sb.EngageReload();
 		Assert.Equal(1, s.m_Hero2.m_CurrentDummy.m_CurrentAmmo);
 		Turn(s, s.m_Hero2);
 		Assert.False(sb.m_ReloadButton.gameObject.activeSelf);
 		Assert.True(sb.m_AttackButton.gameObject.activeSelf);
-		Assert.True(Profs(sb).Single().m_Button.interactable);
+		Assert.True(CombatCommands.ProfButtons(s).Single().m_Button.interactable);
 	}
 
 	[Fact]
