@@ -14,13 +14,12 @@ public class Shield : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		m_PrevPos = transform.position;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		// Velocity comes from the position change over the last frame, so it is only valid once
-		// Update has run at least twice.
+		// Velocity comes from the position change over the last frame (since Start on the first).
 		m_Vel = (transform.position - m_PrevPos) / Time.deltaTime;
 		m_PrevPos = transform.position;
 	}

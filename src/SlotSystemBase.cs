@@ -460,8 +460,8 @@ public class SlotSystemBase : FTKNetworkNonMC
 		{
 			switch (_output.m_Meaning)
 			{
-				// Per-player outcomes are applied only by the owner. Party damage and death, by
-				// contrast, are sent by RPC from every client that runs this.
+				// Per-player outcomes are applied only by the owner, and party outcomes by each
+				// member's owner, so every client that runs this sends its own players' RPCs.
 				case (FTK_slotOutputMeaning.ID.GainGold):
 					if (_cow.IsOwner)
 					{
@@ -490,7 +490,7 @@ public class SlotSystemBase : FTKNetworkNonMC
 
 						// Only players in the vote queue are hit, so party outcomes reach just
 						// those taking part in this encounter.
-						if (EncounterSessionMC.Instance.m_VoteQueue.Contains(cow.m_FTKPlayerID))
+						if (cow.IsOwner && EncounterSessionMC.Instance.m_VoteQueue.Contains(cow.m_FTKPlayerID))
 						{
 							cow.m_CharacterStats.TakeSecondaryDamageNonCombatRPC(_output.m_Value, sdt);
 						}
@@ -499,7 +499,7 @@ public class SlotSystemBase : FTKNetworkNonMC
 				case (FTK_slotOutputMeaning.ID.PartyDeath):
 					foreach (CharacterOverworld cow in dungeon.GetAlivePlayersInside())
 					{
-						if (EncounterSessionMC.Instance.m_VoteQueue.Contains(cow.m_FTKPlayerID))
+						if (cow.IsOwner && EncounterSessionMC.Instance.m_VoteQueue.Contains(cow.m_FTKPlayerID))
 						{
                             if (cow.m_CharacterStats.HasImmunity(ProficiencyBase.Category.Death))
                             {
@@ -592,14 +592,18 @@ public class SlotSystemBase : FTKNetworkNonMC
 					if (trap)
 						type = CharacterStats.SecondayDamageType.Trap;
 
-					_cow.m_CharacterStats.TakeSecondaryDamageNonCombatRPC(_output.m_Value, type);
+					if (_cow.IsOwner)
+						_cow.m_CharacterStats.TakeSecondaryDamageNonCombatRPC(_output.m_Value, type);
 					break;
 				case (FTK_slotOutputMeaning.ID.Death):
-                    if (_cow.m_CharacterStats.HasImmunity(ProficiencyBase.Category.Death))
-                    {
-                        _cow.m_CurrentDummy.SpawnHudTextRPC(FTKHub.Localized<TextMisc>("STR_ImmuneHud"), string.Empty, HudTextManager.HudTextID.CombatCommentary);
-                    }
-                    else _cow.m_CharacterStats.TakeSecondaryDamageNonCombatRPC(_cow.m_CharacterStats.m_HealthCurrent, CharacterStats.SecondayDamageType.Default);
+					if (_cow.IsOwner)
+					{
+						if (_cow.m_CharacterStats.HasImmunity(ProficiencyBase.Category.Death))
+						{
+							_cow.m_CurrentDummy.SpawnHudTextRPC(FTKHub.Localized<TextMisc>("STR_ImmuneHud"), string.Empty, HudTextManager.HudTextID.CombatCommentary);
+						}
+						else _cow.m_CharacterStats.TakeSecondaryDamageNonCombatRPC(_cow.m_CharacterStats.m_HealthCurrent, CharacterStats.SecondayDamageType.Default);
+					}
                     break;
 				case (FTK_slotOutputMeaning.ID.LoseAllFocus):
 					if (_cow.IsOwner)
@@ -626,8 +630,8 @@ public class SlotSystemBase : FTKNetworkNonMC
 
 		// Dungeon flow is advanced only on the master client, and only for dungeon
 		// mini-encounters. GainItem and the default outcome finish the encounter, and Fight starts
-		// a battle. DungeonBack and DungeonForward already call CommenceMiniEncounterFinished
-		// above, so on the master in a mini-encounter that call can run twice for the same player.
+		// a battle. DungeonBack and DungeonForward already called CommenceMiniEncounterFinished
+		// above, so they are not finished again here.
 		if (PhotonNetwork.isMasterClient)
 		{
 			if (dungeon)
@@ -638,6 +642,9 @@ public class SlotSystemBase : FTKNetworkNonMC
                     {
                         case (FTK_slotOutputMeaning.ID.GainItem):
                             EncounterSessionMC.Instance.CommenceMiniEncounterFinished(_cow.m_FTKPlayerID);
+                            break;
+                        case (FTK_slotOutputMeaning.ID.DungeonBack):
+                        case (FTK_slotOutputMeaning.ID.DungeonForward):
                             break;
                         case (FTK_slotOutputMeaning.ID.Fight):
                             GridEditor.FTK_enemyCombat.ID encounter = dungeon.GetDBEntry().m_FeaturedEnemy;

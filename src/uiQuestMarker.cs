@@ -70,14 +70,13 @@ public class uiQuestMarker : MonoBehaviour
 
 	public void SetMarker(uiMarkerHolder _markerHolder)
 	{
-		// Only a different holder is released; re-setting the same holder skips the decrement yet
-		// still increments below.
-		if (m_MarkerHolder && m_MarkerHolder != _markerHolder)
+		// The old holder is released, the same one too, as AddToMarkerHolder counts the marker in
+		// again below.
+		if (m_MarkerHolder)
 		{
 			RemoveFromMarkerHolder(m_MarkerHolder);
 		}
 		m_MarkerHolder = _markerHolder;
-		m_MarkerHolder.m_MarkerCount++;
 		base.transform.SetParent(m_MarkerHolder.transform.parent, false);
 		base.gameObject.SetActive(value: true);
 		MiniHexInfo pOI = m_MarkerHolder.m_HexLand.GetPOI();

@@ -176,17 +176,16 @@ public class MapTests {
 		Assert.Equal(s.m_Holder.GetWorldPos(), RtsCamera.Instance.m_FollowPosition);
 	}
 
-	// SetMarker counts the marker in itself and again in AddToMarkerHolder: +2 a call.
 	[Fact]
-	public void SetMarkerOnTheSameHolderCountsAgainAndOnAnotherMovesTheCount() {
+	public void SetMarkerOnTheSameHolderKeepsTheCountAndOnAnotherMovesIt() {
 		Scene s = Scene.Build();
 		MapCommands.Run(s, "marker", new[] { "quest" });
 		uiMarkerHolder first = s.m_Holder;
 		MapCommands.Run(s, "marker", new[] { "same" });
-		Assert.Equal(3, first.m_MarkerCount);
+		Assert.Equal(1, first.m_MarkerCount);
 		MapCommands.Run(s, "marker", new[] { "move" });
-		Assert.Equal(2, first.m_MarkerCount);
-		Assert.Equal(2, s.m_Holder.m_MarkerCount);
+		Assert.Equal(0, first.m_MarkerCount);
+		Assert.Equal(1, s.m_Holder.m_MarkerCount);
 	}
 
 	[Fact]

@@ -209,10 +209,10 @@ public class SlotTests {
 	}
 
 	[Fact]
-	public void DungeonBackMovesTheRoomsBackAndTheMasterFinishesTheEncounterTwice() {
+	public void DungeonBackMovesTheRoomsBackAndTheMasterFinishesTheEncounterOnce() {
 		Scene s = Dungeon(Out(M.DungeonBack, 1));
 		Assert.Equal(1, s.m_Dungeon.m_CurrentRoom);
-		Assert.Equal(new[] { "finished 1", "finished 1" }, EncounterSessionMC.Instance.m_Flow);
+		Assert.Equal(new[] { "finished 1" }, EncounterSessionMC.Instance.m_Flow);
 		Assert.Equal(new[] { "Dungeon Back +1" }, s.m_Hero1.m_CurrentDummy.m_HudTexts);
 	}
 
@@ -222,6 +222,8 @@ public class SlotTests {
 		Scene s = Dungeon(o);
 		Assert.Equal(0, Stats(s.m_Hero1).m_HealthCurrent);
 		Assert.Equal(20, o.m_Value);
+		s = Dungeon(Out(M.Damage, 5), _s => _s.m_Hero1.m_OwnerID = 2);
+		Assert.Equal(20, Stats(s.m_Hero1).m_HealthCurrent);
 	}
 
 	[Fact]
@@ -231,6 +233,10 @@ public class SlotTests {
 		Assert.Equal(CharacterStats.SecondayDamageType.Trap, Stats(s.m_Hero1).m_LastDamageType);
 		Assert.Equal(CharacterStats.SecondayDamageType.Default, Stats(s.m_Hero2).m_LastDamageType);
 		Assert.Empty(EncounterSessionMC.Instance.m_Flow);
+		// A member another client owns takes the damage from that client alone.
+		s = Dungeon(Out(M.PartyDamage, 4), _s => _s.m_Hero2.m_OwnerID = 2);
+		Assert.Equal(20, Stats(s.m_Hero2).m_HealthCurrent);
+		Assert.Equal(16, Stats(s.m_Hero1).m_HealthCurrent);
 	}
 
 	[Fact]
