@@ -221,7 +221,7 @@ public class uiBattleStanceButtons : MonoBehaviour, IFocusSlotCallBack
             pv.m_Prof = profList[i];
             // Each proficiency button is cloned from a hidden template and parented next to it so
             // the layout group positions it.
-            pv.m_Button = GameObject.Instantiate(m_ProficiencyButtonMaster) as uiBattleButton;
+            pv.m_Button = GameObject.Instantiate(m_ProficiencyButtonMaster);
             pv.m_Button.transform.SetParent(m_ProficiencyButtonMaster.transform.parent, false);
             pv.m_Button.gameObject.SetActive(true);
             pv.m_Button.gameObject.GetComponent<Image>().sprite = FTK_proficiencyTableDB.GetDB().GetEntry(profList[i]).m_BattleButton;

@@ -49,10 +49,10 @@ public class uiQuestMarker : MonoBehaviour
 		m_MarkerHolder = _markerHolder;
 		m_MarkerHolder.m_MarkerCount++;
 		m_WorldPos = m_MarkerHolder.GetWorldPos();
-		RectTransform component = GetComponent<RectTransform>();
-		GridLayoutGroup component2 = _markerHolder.GetComponent<GridLayoutGroup>();
+		RectTransform rectTransform = GetComponent<RectTransform>();
+		GridLayoutGroup grid = _markerHolder.GetComponent<GridLayoutGroup>();
 		// Marker takes the holder grid's cell size even though it is not parented under the grid.
-		component.sizeDelta = component2.cellSize;
+		rectTransform.sizeDelta = grid.cellSize;
 		Vector3 pos = m_WorldPos;
 		// Start point is raised by the drop height so the coroutine can animate the marker falling
 		// onto the tile.
@@ -64,7 +64,7 @@ public class uiQuestMarker : MonoBehaviour
 		localPosition.x = FTKUI.Instance.m_MainCanvas.rect.width * position.x - FTKUI.Instance.m_MainCanvas.rect.width / 2f;
 		localPosition.y = FTKUI.Instance.m_MainCanvas.rect.height * position.y - FTKUI.Instance.m_MainCanvas.rect.height / 2f;
 		localPosition.z = 0f;
-		component.localPosition = localPosition;
+		rectTransform.localPosition = localPosition;
 		SerializeGO.Instance.StartCoroutine(SerializeGO.Instance.DropMarkerCoroutine(this, pos));
 	}
 
@@ -77,16 +77,15 @@ public class uiQuestMarker : MonoBehaviour
 			RemoveFromMarkerHolder(m_MarkerHolder);
 		}
 		m_MarkerHolder = _markerHolder;
-		base.transform.SetParent(m_MarkerHolder.transform.parent, false);
-		base.gameObject.SetActive(value: true);
-		MiniHexInfo pOI = m_MarkerHolder.m_HexLand.GetPOI();
-		if ((bool)pOI)
+		transform.SetParent(m_MarkerHolder.transform.parent, false);
+		gameObject.SetActive(true);
+		MiniHexInfo poi = m_MarkerHolder.m_HexLand.GetPOI();
+		if (poi)
 		{
-			CharacterEventListener component = pOI.m_AttachedObject.GetComponent<CharacterEventListener>();
-			if ((bool)component)
+			CharacterEventListener listener = poi.m_AttachedObject.GetComponent<CharacterEventListener>();
+			if (listener)
 			{
-				Vector3 vector = component.m_TargetTopHead.position - pOI.transform.position;
-				m_TopHeadHeight = vector.y;
+				m_TopHeadHeight = (listener.m_TargetTopHead.position - poi.transform.position).y;
 			}
 			else
 			{
@@ -107,7 +106,7 @@ public class uiQuestMarker : MonoBehaviour
 	/// </summary>
 	public void RemoveFromMarkerHolder(uiMarkerHolder _markerHolder)
 	{
-		base.transform.SetParent(null);
+		transform.SetParent(null);
 		_markerHolder.m_MarkerCount--;
 	}
 

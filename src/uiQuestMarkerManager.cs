@@ -30,7 +30,7 @@ public class uiQuestMarkerManager : MonoBehaviour, OnOffManager.ISingleton
 		{
 			if (gInstance == null)
 			{
-				gInstance = UnityEngine.Object.FindObjectOfType<uiQuestMarkerManager>();
+				gInstance = FindObjectOfType<uiQuestMarkerManager>();
 			}
 			return gInstance;
 		}
@@ -51,25 +51,24 @@ public class uiQuestMarkerManager : MonoBehaviour, OnOffManager.ISingleton
 	/// </summary>
 	public uiQuestMarker Assign(MiniHexInfo _mhi, uiMarkerHolder _markerHolder, bool _hidden, bool _isEnabled)
 	{
-		uiQuestMarker uiQuestMarker = UnityEngine.Object.Instantiate(m_QuestMarkPrefab);
-		uiQuestMarker.m_RawImage.enabled = !_hidden;
-		uiQuestMarker.transform.SetParent(_markerHolder.transform.parent, false);
-		uiQuestMarker.transform.localScale = Vector3.one;
-		uiQuestMarker.AddToMarkerHolder(_markerHolder);
-		uiQuestMarker.gameObject.SetActive(_isEnabled);
+		uiQuestMarker marker = Instantiate(m_QuestMarkPrefab);
+		marker.m_RawImage.enabled = !_hidden;
+		marker.transform.SetParent(_markerHolder.transform.parent, false);
+		marker.transform.localScale = Vector3.one;
+		marker.AddToMarkerHolder(_markerHolder);
+		marker.gameObject.SetActive(_isEnabled);
 		// _mhi.m_AttachedObject must be non-null; a character listener supplies head height,
 		// anything else uses m_NonEnemyHeight.
-		CharacterEventListener component = _mhi.m_AttachedObject.GetComponent<CharacterEventListener>();
-		if ((bool)component)
+		CharacterEventListener listener = _mhi.m_AttachedObject.GetComponent<CharacterEventListener>();
+		if (listener)
 		{
-			Vector3 vector = component.m_TargetTopHead.position - _mhi.transform.position;
-			uiQuestMarker.m_TopHeadHeight = vector.y;
+			marker.m_TopHeadHeight = (listener.m_TargetTopHead.position - _mhi.transform.position).y;
 		}
 		else
 		{
-			uiQuestMarker.m_TopHeadHeight = uiQuestMarker.m_NonEnemyHeight;
+			marker.m_TopHeadHeight = marker.m_NonEnemyHeight;
 		}
-		return uiQuestMarker;
+		return marker;
 	}
 
 	/// <summary>
@@ -77,13 +76,13 @@ public class uiQuestMarkerManager : MonoBehaviour, OnOffManager.ISingleton
 	/// </summary>
 	public uiQuestMarker Assign(uiMarkerHolder _markerHolder)
 	{
-		uiQuestMarker uiQuestMarker = UnityEngine.Object.Instantiate(m_PingMarkerPrefab);
-		uiQuestMarker.m_RawImage.enabled = true;
-		uiQuestMarker.transform.SetParent(_markerHolder.transform.parent, false);
-		uiQuestMarker.transform.localScale = Vector3.one;
-		uiQuestMarker.AddToMarkerHolder(_markerHolder);
-		uiQuestMarker.m_TopHeadHeight = uiQuestMarker.m_NonEnemyHeight;
-		return uiQuestMarker;
+		uiQuestMarker marker = Instantiate(m_PingMarkerPrefab);
+		marker.m_RawImage.enabled = true;
+		marker.transform.SetParent(_markerHolder.transform.parent, false);
+		marker.transform.localScale = Vector3.one;
+		marker.AddToMarkerHolder(_markerHolder);
+		marker.m_TopHeadHeight = marker.m_NonEnemyHeight;
+		return marker;
 	}
 
 	/// <summary>
@@ -92,24 +91,24 @@ public class uiQuestMarkerManager : MonoBehaviour, OnOffManager.ISingleton
 	/// </summary>
 	public uiMarkerHolder CreateHolder(HexLand _hexLand, bool _timer = false)
 	{
-		uiMarkerHolder uiMarkerHolder = null;
+		uiMarkerHolder holder = null;
 		if (_timer)
 		{
-			uiMarkerHolder = UnityEngine.Object.Instantiate(m_MarkerTimerPrefab);
+			holder = Instantiate(m_MarkerTimerPrefab);
 		}
 		else
 		{
-			uiMarkerHolder = UnityEngine.Object.Instantiate(m_MarkerHolderPrefab);
+			holder = Instantiate(m_MarkerHolderPrefab);
 		}
-		uiMarkerHolder.m_HexLand = _hexLand;
-		uiMarkerHolder.transform.SetParent(base.transform, false);
-		uiMarkerHolder.transform.localScale = Vector3.one;
-		return uiMarkerHolder;
+		holder.m_HexLand = _hexLand;
+		holder.transform.SetParent(transform, false);
+		holder.transform.localScale = Vector3.one;
+		return holder;
 	}
 
 	public void AttachBoatHealth(uiBoatHealthOW _boatHealthBar)
 	{
-		_boatHealthBar.transform.SetParent(base.transform, false);
+		_boatHealthBar.transform.SetParent(transform, false);
 		_boatHealthBar.transform.localScale = Vector3.one;
 	}
 }

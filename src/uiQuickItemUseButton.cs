@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class uiQuickItemUseButton : uiFTKButton, IPointerExitHandler, IEventSystemHandler
+public class uiQuickItemUseButton : uiFTKButton, IPointerExitHandler
 {
 	public GridEditor.FTK_itembase.ID m_ItemId;
 
@@ -32,12 +32,12 @@ public class uiQuickItemUseButton : uiFTKButton, IPointerExitHandler, IEventSyst
 		if (_quantity == 1)
 		{
 			m_Quantity.text = string.Empty;
-			m_Quantity.transform.parent.gameObject.SetActive(value: false);
+			m_Quantity.transform.parent.gameObject.SetActive(false);
 		}
 		else
 		{
 			m_Quantity.text = _quantity.ToString();
-			m_Quantity.transform.parent.gameObject.SetActive(value: true);
+			m_Quantity.transform.parent.gameObject.SetActive(true);
 		}
 	}
 
@@ -64,7 +64,7 @@ public class uiQuickItemUseButton : uiFTKButton, IPointerExitHandler, IEventSyst
 		// Item card shows only for the player currently holding input.
 		if (m_Owner == FTKInput.Instance.GetInputPlayer())
 		{
-			FTKUI.Instance.m_ItemCardDisplay.Show(m_ItemId, base.transform, m_Owner, uiItemDetail.Mode.ItemDisplay, null, _PlayUpSFX: false, 0, null, _doLerp: true);
+			FTKUI.Instance.m_ItemCardDisplay.Show(m_ItemId, transform, m_Owner, uiItemDetail.Mode.ItemDisplay, null, _PlayUpSFX: false, 0, null, _doLerp: true);
 		}
 	}
 
