@@ -31,7 +31,7 @@ public class FTKHub : MonoBehaviour {
 
 	/// <summary>Spawns the map marker as a scene object for every client.</summary>
 	public void NetworkInstantisateMarker() {
-		m_Marker = PhotonNetwork.InstantiateSceneObject(m_MarkerPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f), 0, null);
+		m_Marker = PhotonNetwork.InstantiateSceneObject(m_MarkerPrefab, Vector3.zero, Quaternion.identity, 0, null);
 	}
 
 	public string GetItemDisplayName(FTK_itembase.ID _id) {

@@ -77,7 +77,7 @@ public class GameLogic : FTKNetworkNonMC {
 	public static void ResumeMiniHex(int _key, Hashtable _objects, Hashtable _vids, Hashtable _objectState, Hashtable _initParams) {
 		object[] data = (object[])_initParams[_key];
 		HexLand hl = FTKHub.Instance.GetHexLand(new HexLandID((int)data[1], (int)data[2]));
-		GameObject go = PhotonNetwork.InstantiateSceneObject((string)_objects[_key], hl.m_Position, Quaternion.Euler(0f, 0f, 0f), 0, data);
+		GameObject go = PhotonNetwork.InstantiateSceneObject((string)_objects[_key], hl.m_Position, Quaternion.identity, 0, data);
 		go.GetComponent<PhotonView>().viewID = (int)_vids[_key];
 		MiniHexInfo mhi = go.GetComponent<MiniHexInfo>();
 		mhi.PostAwake();

@@ -46,7 +46,7 @@ public class HexInfo : MonoBehaviour {
 
 	public MiniHexTown CreateTown(bool _resume, string _stateData) {
 		object[] data = new object[] { _resume, m_TownHexLand.m_ID.m_X, m_TownHexLand.m_ID.m_Y };
-		GameObject g = PhotonNetwork.InstantiateSceneObject(m_TownPrefab, m_TownHexLand.m_Position, Quaternion.Euler(0f, 0f, 0f), 0, data);
+		GameObject g = PhotonNetwork.InstantiateSceneObject(m_TownPrefab, m_TownHexLand.m_Position, Quaternion.identity, 0, data);
 		MiniHexTown t = g.GetComponent<MiniHexTown>();
 		t.PostAwake();
 		t.StateDataDeserialize(_stateData);
