@@ -1,4 +1,4 @@
-// Commands of the combat jobs (14-19): the battle buttons of a turn, the action info, focus, the
+// Commands of a fight: the battle buttons of a turn, the action info, focus, the
 // actions and cheats, keys and mouse in a turn, and the quick-item button. `set` arranges the
 // fight the way play would have left it (a wet hero, a frozen enemy, spent focus, ...).
 using System;

@@ -1,5 +1,4 @@
-// Commands of save (3), save-slot info (4), load (5), map export (6), quest markers (7) and the
-// bug form (8).
+// Commands of save, save-slot info, load, map export, quest markers and the bug form.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// The combat UI (jobs 14-19): the main UI with the player slot row, item card, reward menu and
+// The combat UI: the main UI with the player slot row, item card, reward menu and
 // end-turn button, the input manager, the battle stance buttons, each hero's HUD with its
 // quick-use bar and one quick-item button, the inventory, options menu and tutorial.
 using System.Collections.Generic;

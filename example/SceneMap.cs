@@ -1,4 +1,4 @@
-// The scene's managers and its map (jobs 3-8): the manager objects with their fields set, the
+// The scene's managers and its map: the manager objects with their fields set, the
 // prefabs registered by name, and a small map built the way a load builds it.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;

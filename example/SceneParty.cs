@@ -1,4 +1,4 @@
-// The party and its fight (jobs 9-13): two heroes with stats, items and combat dummies, an enemy
+// The party and its fight: two heroes with stats, items and combat dummies, an enemy
 // party in the encounter session, the slot legend, the overlay camera, and on the map a dungeon,
 // a mini encounter and the airship as the heroes' boat.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Commands of the slot jobs (9-13): the slot preview, the encourage/distract/royal-droll checks and
+// Commands of the slots: the slot preview, the encourage/distract/royal-droll checks and
 // the three kinds of slot outcome, each printed as what changed in the scene.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Commands of the text table (job 1) and the shield (job 2).
+// Commands of the text table and the shield.
 using System;
 using Google2u;
 using UnityEngine;
