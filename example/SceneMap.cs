@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class Scene {
-	/// <summary>Objects of the marker jobs, kept between the commands of one run.</summary>
+	/// <summary>Objects of the marker commands, kept between the commands of one run.</summary>
 	public uiMarkerHolder m_Holder;
 	public uiMarkerHolder m_OtherHolder;
 	public uiQuestMarker m_QuestMarker;
