@@ -57,12 +57,12 @@ public class uiQuestMarker : MonoBehaviour
 		// Start point is raised by the drop height so the coroutine can animate the marker falling
 		// onto the tile.
 		pos.y += VisualParams.Instance.m_QuestMarkDropHeight;
-		Vector3 position = FTKHub.Instance.m_OverworldCamera.WorldToViewportPoint(pos);
+		Vector3 viewportPos = FTKHub.Instance.m_OverworldCamera.WorldToViewportPoint(pos);
 		Vector3 localPosition;
 		// Viewport 0..1 maps to canvas-centred coordinates: on an 800-wide canvas, x 0.75 gives
 		// 800*0.75-400 = 200.
-		localPosition.x = FTKUI.Instance.m_MainCanvas.rect.width * position.x - FTKUI.Instance.m_MainCanvas.rect.width / 2f;
-		localPosition.y = FTKUI.Instance.m_MainCanvas.rect.height * position.y - FTKUI.Instance.m_MainCanvas.rect.height / 2f;
+		localPosition.x = FTKUI.Instance.m_MainCanvas.rect.width * viewportPos.x - FTKUI.Instance.m_MainCanvas.rect.width / 2f;
+		localPosition.y = FTKUI.Instance.m_MainCanvas.rect.height * viewportPos.y - FTKUI.Instance.m_MainCanvas.rect.height / 2f;
 		localPosition.z = 0f;
 		rectTransform.localPosition = localPosition;
 		SerializeGO.Instance.StartCoroutine(SerializeGO.Instance.DropMarkerCoroutine(this, pos));
